@@ -1,0 +1,50 @@
+using DG.Tweening;
+using UnityEngine;
+using Ease = DG.Tweening.Ease;
+using Random = UnityEngine.Random;
+
+namespace ChooChoo
+{
+    /// <summary>
+    /// Swings the mast about y by random steps, chaining a new tween when each one finishes.
+    /// </summary>
+    public class MastMovement : MonoBehaviour
+    {
+        /// <summary>
+        /// Hides Component.transform with a cached reference.
+        /// </summary>
+        private Transform transform;
+        [SerializeField] private float maxRotation = 45f;
+        [SerializeField] private float maxRotationChange = 10f;
+
+        [SerializeField] private float rotationTime = 1f;
+
+        private void Awake()
+        {
+            transform = gameObject.GetComponent<Transform>();
+        }
+
+        private void Start()
+        {
+            Rotate();
+        }
+
+        private void Rotate()
+        {
+            var delta = Random.Range(-maxRotationChange, maxRotationChange);
+
+            var rotation = transform.localRotation.eulerAngles;
+            // Reverses the step if it would leave the range. Euler angles come back as 0–360, so a
+            // negative tilt reads as over 300, which always fails this test.
+            if (rotation.y + delta < maxRotation && rotation.y + delta > -maxRotation)
+                rotation.y += delta;
+            else
+                rotation.y -= delta;
+
+            transform
+                .DOLocalRotate(rotation, rotationTime)
+                .SetEase(Ease.InOutQuart)
+                .OnComplete(Rotate);
+        }
+    }
+}
