@@ -49,6 +49,8 @@ namespace ChooChoo
         private void Start()
         {
             HApi.Gameplay.OnGameContinue += OnContinue;
+            if (AutoStart)
+                StartCoroutine(StartAfterDelay());
         }
 
         private void OnDestroy()

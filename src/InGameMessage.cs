@@ -11,15 +11,14 @@ namespace ChooChoo
         private TextMeshPro tmp;
 
         /// <summary>
-        /// tmp is assigned in Start, so setting Text before Start has run on this object hits a
-        /// null field.
+        /// tmp is assigned in Awake, so Text can be set on the frame of instantiation.
         /// </summary>
         public string Text
         {
             set { tmp.text = value; }
         }
 
-        private void Start()
+        private void Awake()
         {
             tmp = GetComponent<TextMeshPro>();
         }

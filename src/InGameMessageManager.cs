@@ -25,7 +25,7 @@ namespace ChooChoo
             position.z += zOffset;
 
             var message = Instantiate(Message, position, Quaternion.identity);
-            // Text is set on the frame of instantiation, before the new object's Start has run.
+            // Text is set on the frame of instantiation, after the new object's Awake has run.
             message.GetComponent<InGameMessage>().Text = text;
         }
     }

@@ -77,11 +77,11 @@ namespace ChooChoo
             if (currentBlockPresetIndex == CurrentPreset.BlockPresets.Count)
             {
                 currentBlockPresetIndex = 0;
-                currentLevelPresetIndex++;
+                currentLevelPresetIndex = (currentLevelPresetIndex + 1) % LevelPresets.Count;
 
                 // A tunnel preset replaces a normal one when the checker says so.
-                // currentLevelPresetIndex still advances, so unshuffled order skips a preset; with
-                // Randomized off it can also run past the list end.
+                // currentLevelPresetIndex still advances, so unshuffled order skips a preset; past the
+                // list end it wraps to the first.
                 CurrentPreset = TunnelTime()
                     ? TunnelPresets[UnityEngine.Random.Range(0, TunnelPresets.Count)]
                     : LevelPresets[Randomized ? randomNumberProvider.NextNumber() : currentLevelPresetIndex];
@@ -145,10 +145,11 @@ namespace ChooChoo
         }
 
         /// <summary>
-        /// Accumulates into a field that is never reset, so each call adds to the previous total.
+        /// Counts the blocks from the first preset up to and including the first tunnel preset.
         /// </summary>
         public int BlocksUntilNextTunnel()
         {
+            blockUntilNextTunnel = 0;
             foreach (var preset in LevelPresets)
             {
                 blockUntilNextTunnel += preset.BlockPresets.Count;

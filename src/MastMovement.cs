@@ -34,8 +34,10 @@ namespace ChooChoo
             var delta = Random.Range(-maxRotationChange, maxRotationChange);
 
             var rotation = transform.localRotation.eulerAngles;
-            // Reverses the step if it would leave the range. Euler angles come back as 0–360, so a
-            // negative tilt reads as over 300, which always fails this test.
+            // Reverses the step if it would leave the range. Euler angles come back as 0–360, so y is
+            // brought into -180..180 first for a negative tilt to pass this test.
+            if (rotation.y > 180f)
+                rotation.y -= 360f;
             if (rotation.y + delta < maxRotation && rotation.y + delta > -maxRotation)
                 rotation.y += delta;
             else

@@ -4,8 +4,8 @@ using UnityEngine.Events;
 namespace ChooChoo
 {
     /// <summary>
-    /// Turns horizontal mouse drags into left or right events; Update is empty, so nothing calls
-    /// the processors yet.
+    /// Turns horizontal left-button drags into left or right events: a press records the start,
+    /// holding reports the drag so far and the release reports the finished drag.
     /// </summary>
     public class MouseInput : MonoBehaviour
     {
@@ -25,6 +25,18 @@ namespace ChooChoo
 
         private void Update()
         {
+            if (Input.GetMouseButtonDown(MOUSE_BUTTON_LEFT_ID))
+            {
+                mouseLastPosition = Input.mousePosition;
+                isDragging = true;
+            }
+            else if (isDragging && Input.GetMouseButton(MOUSE_BUTTON_LEFT_ID))
+                ProcessMouseDown(Input.mousePosition.x);
+            else if (isDragging && Input.GetMouseButtonUp(MOUSE_BUTTON_LEFT_ID))
+            {
+                isDragging = false;
+                ProcessMouseUp(Input.mousePosition.x);
+            }
         }
 
         /// <summary>

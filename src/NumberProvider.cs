@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Deals every value 0..max-min once in random order before reshuffling. Values start at 0, not
-/// min: (5,7) yields a shuffle of 0,1,2.
+/// Deals every value min..max once in random order before reshuffling: (5,7) yields a shuffle of
+/// 5,6,7.
 /// </summary>
 public class NumberProvider
 {
@@ -28,7 +28,7 @@ public class NumberProvider
         randomizedArray = new int[max - min + 1];
         var numbers = new List<int>();
         for (var i = 0; i <= max - min; i++)
-            numbers.Add(i);
+            numbers.Add(min + i);
         for (var i = 0; i <= max - min; i++)
         {
             var randIndex = UnityEngine.Random.Range(0, numbers.Count);

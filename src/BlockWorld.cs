@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ChooChoo
+{
+    /// <summary>
+    /// Marks a block of the world.
+    /// </summary>
+    public class BlockWorld : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ChooChoo
+{
+    /// <summary>
+    /// Marks the track switch toggle of the HUD.
+    /// </summary>
+    public class TrackSwitchUI : MonoBehaviour
+    {
+    }
+}
