@@ -43,12 +43,13 @@ foreach (var (kind, animate) in new[] { (Modificator.ScoreGolden, true), (Modifi
     var star = scene.Star(kind, animate);
     Engine.Frame();
     Engine.Contact(star.GetComponent<BoxCollider>(), scene.Train);
-    Console.WriteLine($"{kind}: message '{GameObject.Find("Message(Clone)").GetComponent<TMPro.TextMeshPro>().text}' at {GameObject.Find("Message(Clone)").transform.position}, sound {scene.Sound.clip.name}");
+    var message = GameObject.Find("Message(Clone)");
+    Console.WriteLine($"{kind}: message '{message.GetComponent<TMPro.TextMeshPro>().text}' at {message.transform.position}, sound {scene.Sound.clip.name}");
     Engine.Frame();
     Console.WriteLine($"  after a frame: pickup gone {star == null}");
     Engine.Run(0.5f);
     Console.WriteLine($"  after 0.5 s: pickup gone {star == null}");
-    GameObject.Find("Message(Clone)").SetActive(false);
+    message.SetActive(false);
 }
 
 Console.WriteLine("== Switch warning");
@@ -85,8 +86,9 @@ for (var i = 0; i < 1500; i++)
 {
     Engine.Frame();
     var y = scene.Mast.localRotation.eulerAngles.y;
-    low = Math.Min(low, y > 180 ? y - 360 : y);
-    high = Math.Max(high, y > 180 ? y - 360 : y);
+    y = y > 180 ? y - 360 : y;
+    low = Math.Min(low, y);
+    high = Math.Max(high, y);
 }
 
 Console.WriteLine($"mast swung between {low:0.#} and {high:0.#} degrees over 30 s (max 45)");
