@@ -157,6 +157,9 @@ foreach (ListLooper<int>.LoopType loopType in Enum.GetValues(typeof(ListLooper<i
     Console.WriteLine($"{loopType}: {string.Join(",", Enumerable.Range(0, 7).Select(_ => looper.Next()))} last item {looper.IsLastItem}");
 }
 
+var single = new ListLooper<int>(new List<int> { 7 }, ListLooper<int>.LoopType.PingPong);
+Console.WriteLine($"PingPong over one item: {string.Join(",", Enumerable.Range(0, 3).Select(_ => single.Next()))}");
+
 Console.WriteLine("== Pool");
 var prefab = new GameObject("Coin");
 prefab.transform.SetParent(scene.Prefabs.transform);

@@ -77,6 +77,7 @@ public class Scene
             new List<Material> { new Material { name = "granite" }, new Material { name = "sandstone" } };
         Scenery = Add<MeshFilter>("Scenery");
         Scenery.gameObject.AddComponent<MeshRenderer>();
+        Scenery.transform.position = new Vector3(5, 0, 0);
         for (var i = 1; i <= 2; i++)
         {
             var part = Add<MeshFilter>("Part" + i, Scenery.transform);

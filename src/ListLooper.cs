@@ -74,14 +74,14 @@ namespace ChooChoo
 
         /// <summary>
         /// Bounces between the ends without repeating them. Count 3 gives 0,1,2,1,0,1,2. With one
-        /// item the counter never equals Count again, so the index runs off the end.
+        /// item it stays on that item.
         /// </summary>
         private T PullPingPong()
         {
             counter++;
             if (counter == ListToLoopThrough.Count)
             {
-                nextStep = -nextStep;
+                nextStep = ListToLoopThrough.Count > 1 ? -nextStep : 0;
                 counter = 1;
             }
 

@@ -24,9 +24,8 @@ namespace ChooChoo
             for (var i = 0; i < meshFilters.Length; i++)
             {
                 combiners[i].mesh = meshFilters[i].sharedMesh;
-                // World matrices are used, so the combined mesh is only correct if this object
-                // sits at the world origin with identity rotation and scale.
-                combiners[i].transform = meshFilters[i].transform.localToWorldMatrix;
+                // Brought into this object's space, as the combined mesh is drawn with its transform.
+                combiners[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
                 meshFilters[i].gameObject.SetActive(false);
             }
 

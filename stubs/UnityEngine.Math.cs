@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
@@ -54,6 +55,7 @@ namespace UnityEngine
 
         public static Matrix4x4 Translate(Vector3 vector) => new Matrix4x4 { translation = vector };
         public Vector3 MultiplyPoint(Vector3 point) => point + translation;
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => Translate(a.translation + b.translation);
     }
 
     public static class Mathf

@@ -232,6 +232,7 @@ namespace UnityEngine
         }
 
         public Matrix4x4 localToWorldMatrix => Matrix4x4.Translate(position);
+        public Matrix4x4 worldToLocalMatrix => Matrix4x4.Translate(-position);
         public int childCount => children.Count;
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)

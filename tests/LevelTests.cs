@@ -73,9 +73,10 @@ public class LevelTests : EngineTest
     [InlineData(ListLooper<int>.LoopType.PingPong, "0,1,2,1,0,1,2")]
     [InlineData(ListLooper<int>.LoopType.Continous, "0,1,2,0,1,2,0")]
     [InlineData(ListLooper<int>.LoopType.OneWayForward, "0,1,2,2,2,2,2")]
-    public void ListLooperWalksTheList(ListLooper<int>.LoopType loopType, string expected)
+    [InlineData(ListLooper<int>.LoopType.PingPong, "0,0,0,0,0,0,0", 1)]
+    public void ListLooperWalksTheList(ListLooper<int>.LoopType loopType, string expected, int count = 3)
     {
-        var looper = new ListLooper<int>(new List<int> { 0, 1, 2 }, loopType);
+        var looper = new ListLooper<int>(Enumerable.Range(0, count).ToList(), loopType);
         Assert.Equal(expected, string.Join(",", Enumerable.Range(0, 7).Select(_ => looper.Next())));
         Assert.Equal(loopType == ListLooper<int>.LoopType.OneWayForward, looper.IsLastItem);
     }
