@@ -233,7 +233,6 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix => Matrix4x4.Translate(position);
         public Matrix4x4 worldToLocalMatrix => Matrix4x4.Translate(-position);
-        public int childCount => children.Count;
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
@@ -276,11 +275,9 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             Debug.Log("Sound: " + clip.name);
         }
     }
