@@ -128,8 +128,7 @@ namespace ChooChoo
         private GameObject Create(GameObject key)
         {
             GameObject instance = Instantiate(key, _transform);
-            GameObject g = instance;
-            g.AddComponent<Poolable>().OnDisabled += () => GetOrCreateStack(key).Push(g);
+            instance.AddComponent<Poolable>().OnDisabled += () => GetOrCreateStack(key).Push(instance);
             return instance;
         }
     }
