@@ -1,12 +1,12 @@
 namespace ChooChoo
 {
     /// <summary>
-    /// Says yes on every interval-th asking; never with an interval of 0.
+    /// Says yes on every interval-th check; never with an interval of 0.
     /// </summary>
     public class TunnelChecker
     {
         private int tunnelInterval;
-        private int askings;
+        private int checkCount;
 
         public void SetTunnelInterval(int interval)
         {
@@ -17,8 +17,8 @@ namespace ChooChoo
         {
             if (tunnelInterval == 0)
                 return false;
-            askings++;
-            return askings % tunnelInterval == 0;
+            checkCount++;
+            return checkCount % tunnelInterval == 0;
         }
     }
 }
