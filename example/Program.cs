@@ -1,5 +1,5 @@
 // The start: does the engine's part (loads the scene, runs frames, delivers the player's touches and
-// drags and the train's trigger contacts) and plays every job once, printing what it did.
+// drags and the train's trigger contacts) and plays every feature once, printing what it did.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -211,7 +211,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Carries position only: no job rotates or scales a parent.</summary>
+    /// <summary>Carries position only: nothing here rotates or scales a parent.</summary>
     public class Transform : Component, IEnumerable
     {
         public Vector3 localPosition;
